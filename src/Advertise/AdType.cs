@@ -1,0 +1,7 @@
+public enum AdType
+{
+    BANNER,
+    BANNER_BOTTOM,
+    INTERSTITIAL,
+    REWARDED_VIDEO
+}

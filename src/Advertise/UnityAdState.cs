@@ -1,0 +1,9 @@
+namespace Advertise
+{
+    public enum UnityAdState
+    {
+        FINISHED,
+        SKIPPED,
+        FAILED
+    }
+}

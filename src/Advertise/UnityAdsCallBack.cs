@@ -1,0 +1,4 @@
+namespace Advertise
+{
+    public delegate void UnityAdsCallBack<T>(T state);
+}

@@ -1,0 +1,7 @@
+public enum AutoPartType
+{
+    FRONT,
+    BACK,
+    LEFT,
+    RIGHT
+}

@@ -1,0 +1,39 @@
+/*
+ * Stand-in for Unity Ads: supported, ready once initialized; a shown video plays to its end and
+ * reports Finished through the options' resultCallback.
+ */
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        private static bool sInitialized;
+
+        public static bool isSupported => true;
+
+        public static void Initialize(string gameId, bool testMode) => sInitialized = true;
+
+        public static bool IsReady(string placementId) => sInitialized;
+
+        public static void Show() => Show(null, null);
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            Console.WriteLine("ad: video" + (placementId == null ? "" : " " + placementId));
+            options?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}
