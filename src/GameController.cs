@@ -127,6 +127,7 @@ public class GameController : MonoBehaviour {
     {
         Sounder.me.Refresh();
         SetMode(StaticData.playerData.currentLevel);
+        GameUIController.GetInstance().UpdateInfo();
 
         isPlaying = true;
         RoadController.GetInstance().Run();

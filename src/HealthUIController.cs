@@ -1,6 +1,6 @@
 /*
- * Turns on one health bar per passenger in the current mode, using the mode's integer value as the
- * count; it never turns bars off.
+ * Turns on one health bar per passenger in the current mode, passengers 0 through the mode's
+ * integer value; it never turns bars off.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,12 +31,10 @@ public class HealthUIController : MonoBehaviour
 
     public void UpdateInfo()
     {
-        for (int i = 0; i < (int)StaticData.playerData.currentLevel; i++)
+        for (int i = 0; i <= (int)StaticData.playerData.currentLevel; i++)
         {
             healthBars[i].SetActive(true);
         }
-        // Bar 0 is always switched on, which covers a mode value of 0, where the loop runs zero
-        // times.
         healthBars[0].SetActive(true);
     }
 }
