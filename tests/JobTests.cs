@@ -166,13 +166,4 @@ public class JobTests
         Assert.DoesNotContain("scene: Game", s[1]);
         Assert.Contains("Canvas/ChoosePanel/Stars: \"5\"", s[2]);
     }
-
-    [Fact]
-    public void ARoundShowsAHealthBarForEachPassengerOfTheMode()
-    {
-        var s = new Phone(Played, (_define.gameModesAvailableKeys[1], 1)).Run("tap Play", "tap Mode2", "tap Go", "wait 1", "screen");
-        Assert.Contains("UI/Health2/Fill: image none width 100", s[5]);
-        Assert.DoesNotContain("Health3", s[5]);
-        Assert.DoesNotContain("Health4", s[5]);
-    }
 }

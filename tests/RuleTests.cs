@@ -161,6 +161,19 @@ public class InProcessJobTests
     }
 
     [Fact]
+    public void ARoundShowsAHealthBarForEachPassengerOfTheMode()
+    {
+        InProcess.Round(GameMode.TWO_PEOPLE);
+        string screen = InProcess.Do("screen");
+        Assert.Contains("UI/Health2/Fill: image none width 100", screen);
+        Assert.DoesNotContain("Health3", screen);
+        var bars = Object.FindObjectsOfType<ImageSlider>();
+        Assert.All(bars, bar => bar.gameObject.SetActive(false));
+        GameUIController.GetInstance().UpdateInfo();
+        Assert.All(bars, bar => Assert.True(bar.gameObject.activeSelf));
+    }
+
+    [Fact]
     public void APaidNoAdsPurchaseTurnsAdsOffHidesTheBannerAndTheButtonAndSaves()
     {
         StaticData.availableAd = true;
