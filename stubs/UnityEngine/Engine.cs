@@ -213,7 +213,6 @@ namespace UnityEngine
             go.components.ForEach(c => c.destroyed = true);
             go.transform.parent = null;
             objects.Remove(go);
-            routines.RemoveAll(r => (object)r.owner.gameObject == go);
         }
 
         internal static void StartRoutine(MonoBehaviour owner, IEnumerator steps)
