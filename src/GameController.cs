@@ -219,9 +219,9 @@ public class GameController : MonoBehaviour {
 
     public void AgreeShowAd()
     {
-        // Finishing resumes the round, a skip triggers no callback here, and failure or no
-        // connection opens the no-internet window, whose OK ends the round.
-        AdCernel.GetInstance().ShowVideo(AdType.REWARDED_VIDEO, Resume, null, GameUIController.GetInstance().ShowNoInternetWindow);
+        // Finishing resumes the round, a skip ends it, and failure or no connection opens the
+        // no-internet window, whose OK ends the round.
+        AdCernel.GetInstance().ShowVideo(AdType.REWARDED_VIDEO, Resume, Stop, GameUIController.GetInstance().ShowNoInternetWindow);
     }
 
     public bool IsPlaying()

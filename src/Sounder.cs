@@ -125,7 +125,7 @@ public class Sounder : MonoBehaviour
 
 	public void PlayButtonSound()
 	{
-		Play("BtnDown");
+		Play("click");
 	}
 
 	public void OnDestroy()

@@ -1,6 +1,6 @@
 /*
  * Stand-in for Unity Ads: supported, ready once initialized; a shown video plays to its end and
- * reports Finished through the options' resultCallback.
+ * reports Finished through the options' resultCallback, unless a test has the player skip it.
  */
 using System;
 
@@ -22,6 +22,9 @@ namespace UnityEngine.Advertisements
     {
         private static bool sInitialized;
 
+        /// <summary>What a shown video reports: Finished, unless a test sets another outcome.</summary>
+        public static ShowResult result = ShowResult.Finished;
+
         public static bool isSupported => true;
 
         public static void Initialize(string gameId, bool testMode) => sInitialized = true;
@@ -33,7 +36,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("ad: video" + (placementId == null ? "" : " " + placementId));
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(result);
         }
     }
 }

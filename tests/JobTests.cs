@@ -155,6 +155,7 @@ public class JobTests
     public void EveryTapPlaysTheClickAndReportsTheButtonsName()
     {
         Assert.Contains("sound: button\nanalytics: MoreGames", new Phone().Run("tap MoreGames")[1]);
+        Assert.Contains("sound: button", InProcess.Do(() => Sounder.me.PlayButtonSound()));
     }
 
     [Fact]

@@ -52,7 +52,7 @@ public sealed class Phone
     }
 
     /// <summary>A listener on 127.0.0.1 that answers every request with 200, or a closed port.</summary>
-    private sealed class Proxy : IDisposable
+    internal sealed class Proxy : IDisposable
     {
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using Advertise;
 using Dordevel.Purchasing;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -171,6 +173,26 @@ public class InProcessJobTests
         Assert.All(bars, bar => bar.gameObject.SetActive(false));
         GameUIController.GetInstance().UpdateInfo();
         Assert.All(bars, bar => Assert.True(bar.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ASkippedVideoEndsTheRoundOnTheResult()
+    {
+        StaticData.availableAd = true;
+        InProcess.Round(GameMode.ONE_MAN);
+        InProcess.Do("shake 0 3 -1", "wait 3");
+        using var proxy = new Phone.Proxy(true);
+        WebRequest.DefaultWebProxy = new WebProxy(proxy.Address);
+        Advertisement.result = ShowResult.Skipped;
+        try
+        {
+            Assert.Contains("UI/ResultDialog/Replay: button", InProcess.Do("tap Watch", "screen"));
+        }
+        finally
+        {
+            Advertisement.result = ShowResult.Finished;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+        }
     }
 
     [Fact]
