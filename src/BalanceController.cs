@@ -72,10 +72,7 @@ public class BalanceController : MonoBehaviour {
 
 	private void OnDisable()
 	{
-		if (this.enabled)
-		{
-			OnHitted -= Stop;
-		}
+		OnHitted -= Stop;
 	}
 
 	public void OnBackToMenu()

@@ -83,15 +83,12 @@ public class GameController : MonoBehaviour {
 
     private void OnDisable()
     {
-        if (this.enabled)
+        HitController.GetInstance().OnHitted -= Crash;
+        HitController.GetInstance().OnHitted -= carObj.TakeHit;
+        ScoreController.Instance.OnAchiveCompleted -= GameUIController.GetInstance().ShowAchiveWindow;
+        for (int i = 0; i < passObjs.Length; i++)
         {
-            HitController.GetInstance().OnHitted -= Crash;
-            HitController.GetInstance().OnHitted -= carObj.TakeHit;
-            ScoreController.Instance.OnAchiveCompleted -= GameUIController.GetInstance().ShowAchiveWindow;
-            for (int i = 0; i < passObjs.Length; i++)
-            {
-                HitController.GetInstance().OnHitted -= passObjs[i].TakeHit;
-            }
+            HitController.GetInstance().OnHitted -= passObjs[i].TakeHit;
         }
 
     }

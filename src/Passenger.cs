@@ -30,11 +30,9 @@ public class Passenger : MonoBehaviour {
     }
 
     void OnDisable() {
-        if (enabled) {
-            mHealther.OnDeath -= DeathHandler;
-            for (int i = 0; i < bodyParts.Length; i++) {
-                bodyParts[i].OnHitted -= BodyPartInjured;
-            }
+        mHealther.OnDeath -= DeathHandler;
+        for (int i = 0; i < bodyParts.Length; i++) {
+            bodyParts[i].OnHitted -= BodyPartInjured;
         }
     }
 

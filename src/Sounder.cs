@@ -116,9 +116,8 @@ public class Sounder : MonoBehaviour
 	public bool IsPlaying(string name)
 	{
 		AudioClip audio = StaticData.Audio[name];
-		// Any source still holding the clip counts, even when it has stopped.
 		foreach (AudioSource source in sources) 
-			if (source.clip == audio) return true;
+			if (source.clip == audio && source.isPlaying) return true;
 
 		return false;
 	}

@@ -7,7 +7,8 @@ public class SwitchButton : Button {
 
     private bool mState;
 
-    void Awake() {
+    protected override void Awake() {
+        base.Awake();
         SwitchState(false);
     }
 

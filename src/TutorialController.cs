@@ -51,11 +51,7 @@ public class TutorialController : MonoBehaviour
 
 	void OnDisable()
 	{
-		// This checks the component's enabled flag inside OnDisable.
-		if (enabled)
-		{
-			HitController.GetInstance().OnHitted -= DetectHit;
-		}
+		HitController.GetInstance().OnHitted -= DetectHit;
 	}
 
 	/// <summary>

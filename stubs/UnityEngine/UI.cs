@@ -43,6 +43,13 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public Image image { get; set; }
+
+        /// <summary>Takes the Image on the same object where none was assigned.</summary>
+        protected virtual void Awake()
+        {
+            if (image == null)
+                image = GetComponent<Image>();
+        }
     }
 
     public class Button : Selectable
