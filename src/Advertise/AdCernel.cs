@@ -243,10 +243,11 @@ namespace Advertise
                 }
             };
 
-            // If the placement is not ready, no video plays and onVideoPlayed is never invoked, so
-            // none of ShowVideo's callbacks fire.
+            // If the placement is not ready, no video plays and the outcome is reported as failed.
             if (Advertisement.IsReady(placementId))
                 Advertisement.Show(placementId, options);
+            else
+                onVideoPlayed(UnityAdState.FAILED);
         }
     }
 
