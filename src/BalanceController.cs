@@ -37,7 +37,7 @@ public class BalanceController : MonoBehaviour {
 	/// Roughly one frame at 60 fps; divided by the one-second kernel width, it gives a Lerp factor
 	/// of about 0.0167 per Update.
 	/// </summary>
-	private float accelerometerUpdateInterval = 0.0166666675f;
+	private float accelerometerUpdateInterval = 1.0f / 60.0f;
 	private float lowPassKernelWidthInSeconds = 1.0f;
 	private float shakeDetectionThreshold = 2.0f;
 

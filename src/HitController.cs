@@ -25,7 +25,7 @@ public class HitController : MonoBehaviour
     /// Divided by the one-second kernel width, this gives a per-frame filter factor of about
     /// 0.0167.
     /// </summary>
-    private float accelerometerUpdateInterval = 0.0166666675f;
+    private float accelerometerUpdateInterval = 1.0f / 60.0f;
     private float lowPassKernelWidthInSeconds = 1.0f;
     private float shakeDetectionThreshold = 2.0f;
     
