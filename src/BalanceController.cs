@@ -116,8 +116,7 @@ public class BalanceController : MonoBehaviour {
 	}
 
 	private Vector3 getAccelerometer(Vector3 accelerator) {
-		Vector3 accel = this.mCalibrationMatrix.MultiplyVector(accelerator);
-		return accel;
+		return this.mCalibrationMatrix.MultiplyVector(accelerator);
 	}
 
 	private void ShowData()

@@ -143,13 +143,12 @@ public class GameController : MonoBehaviour {
         StaticData.playerData.starsCount += stars;
         StaticData.playerData.rewardForLevel = stars;
         StaticData.SaveInfo();
-        string gaEvent = _define.playerInfoKey;
         Dictionary<string, object> args = new Dictionary<string, object>();
         args.Add(_define.modeInfoKey, StaticData.playerData.currentLevel);
         args.Add(_define.starsInfoKey, StaticData.playerData.rewardForLevel);
         args.Add(_define.advWatchInfoKey, StaticData.playerData.isVideoWatched);
         args.Add(_define.hitInfoKey, StaticData.playerData.hitCount);
-        Analytics.LogEvent(gaEvent, args);
+        Analytics.LogEvent(_define.playerInfoKey, args);
         GameUIController.GetInstance().ShowResultWindow();
     }
 

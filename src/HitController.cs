@@ -91,8 +91,7 @@ public class HitController : MonoBehaviour
 
     private Vector3 getAccelerometer(Vector3 accelerator)
     {
-        Vector3 accel = this.mCalibrationMatrix.MultiplyVector(accelerator);
-        return accel;
+        return this.mCalibrationMatrix.MultiplyVector(accelerator);
     }
     
     private void ShakeTrack()
@@ -108,8 +107,7 @@ public class HitController : MonoBehaviour
             // strength is 10.25.
             float strength = deltaAcceleration.sqrMagnitude * 100;
             // The raw, unnormalized delta, including its z part.
-            Vector3 dir = deltaAcceleration;
-            info.dir = dir;
+            info.dir = deltaAcceleration;
             info.strength = strength;
             // Read before any handler runs, so it is the speed from before Crash stops the road.
             info.speed = RoadController.GetInstance().GetCrashSpeed();

@@ -44,7 +44,7 @@ public class ImageTimer : MonoBehaviour {
             }
 
             timerText.text = (--_count).ToString();
-            timerImage.fillAmount = (float)_count / (float)time;
+            timerImage.fillAmount = (float)_count / time;
 
             yield return mWaitForSeconds;
         }

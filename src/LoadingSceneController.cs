@@ -26,8 +26,7 @@ public class LoadingSceneController : MonoBehaviour
 	void Start () 
 	{
 		// Loads the scene after this one in build order.
-		int _nextScene = SceneManager.GetActiveScene().buildIndex;
-		SceneManager.LoadScene(_nextScene + 1);
+		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
 	}
 
 	void ClearSettings()

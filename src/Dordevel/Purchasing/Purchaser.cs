@@ -84,8 +84,7 @@ namespace Dordevel.Purchasing {
 
                     Product product = m_StoreController.products.WithID(productId);
                     if ((product != null) && product.availableToPurchase) {
-                        string strVal = product.metadata.localizedPriceString + " " + product.metadata.isoCurrencyCode;
-                        return strVal;
+                        return product.metadata.localizedPriceString + " " + product.metadata.isoCurrencyCode;
                     }
                     else {
                         Debug.Log("GetProductPriceByID: FAIL. Not purchasing product, either is not found or is not available for purchase");
